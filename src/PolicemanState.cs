@@ -1,0 +1,6 @@
+public enum PolicemanState
+{
+    Hidden,
+    Idle,
+    Angry
+}
