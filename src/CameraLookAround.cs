@@ -15,10 +15,9 @@ public class CameraLookAround : MonoBehaviour
 
     void Start()
     {
-        // Starting from euler angles: values above 180 (e.g. 350) are clamped to maxY/maxX instead
-        // of being treated as -10.
-        currentY = transform.localEulerAngles.y;
-        currentX = transform.localEulerAngles.x;
+        // Euler angles come in [0, 360): DeltaAngle turns e.g. 350 into -10 before the clamp.
+        currentY = Mathf.DeltaAngle(0, transform.localEulerAngles.y);
+        currentX = Mathf.DeltaAngle(0, transform.localEulerAngles.x);
 
         Cursor.lockState = CursorLockMode.Locked;
         Cursor.visible = false;

@@ -40,7 +40,7 @@ public class FootstepMinigameManager : MonoBehaviour
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Space))
+        if (Input.GetKeyDown(KeyCode.Space) && currentScore < scoreToWin)
             PlaceFoot(currentScore >= 9);
 
         ScaleDownText();
@@ -110,8 +110,6 @@ public class FootstepMinigameManager : MonoBehaviour
     {
         currentScore++;
         UpdateText();
-        // OnMinigameCompleted fires on every step once the score reaches scoreToWin, not only the
-        // first time.
         if (currentScore >= scoreToWin)
             FindFirstObjectByType<MinigameManager>().OnMinigameCompleted();
     }
