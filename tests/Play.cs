@@ -38,13 +38,16 @@ public abstract class Play
             Engine.Step();
     }
 
+    protected static string Text(string name) => GameObject.Find(name).GetComponent<TMPro.TMP_Text>().text;
+
     /// <summary>Steps, pressing Space each frame if asked, until the line is printed.</summary>
     protected void Until(string line, bool space = false)
     {
+        int from = output.ToString().Length;
         for (int frames = 0; frames < 3000; frames++)
         {
             Engine.Step(space);
-            if (output.ToString()[mark..].Contains(line + Environment.NewLine))
+            if (output.ToString()[from..].Contains("] " + line + Environment.NewLine))
                 return;
         }
         Assert.Fail("never printed: " + line);
