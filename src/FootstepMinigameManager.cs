@@ -41,7 +41,7 @@ public class FootstepMinigameManager : MonoBehaviour
     private void Update()
     {
         if (Input.GetKeyDown(KeyCode.Space) && currentScore < scoreToWin)
-            PlaceFoot(currentScore >= 9);
+            PlaceFoot(currentScore >= scoreToWin - 1);
 
         ScaleDownText();
     }

@@ -44,6 +44,7 @@ public class SuspiciousMeterManager : MonoBehaviour
             nene33Played = false;
             nene66Played = false;
             currentMeterValue = 20;
+            suspiciousTMP.SetText($"{Mathf.CeilToInt(currentMeterValue)}/{maxMeterValue}");
             DecideSprite();
         }
     }

@@ -24,7 +24,7 @@ public class RuleTests : Play
         meter.AddMeterValue(30);
         Assert.Equal(new[] { "text SuspiciousText: 80/100", "hide Stage1", "show Stage2" }, Lines());
         meter.ChangeMeterState(true);
-        Assert.Equal(new[] { "sound nene 1", "show Stage0", "hide Stage2" }, Lines());
+        Assert.Equal(new[] { "text SuspiciousText: 20/100", "sound nene 1", "show Stage0", "hide Stage2" }, Lines());
         meter.AddMeterValue(500);
         Assert.Equal(new[] { "text SuspiciousText: 100/100", "hide Stage0", "show Stage2" }, Lines());
     }
