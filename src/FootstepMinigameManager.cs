@@ -120,14 +120,14 @@ public class FootstepMinigameManager : MonoBehaviour
     /// </summary>
     private void EvaluateSuspiciousMeter()
     {
-        float valueFromScoreCurve = 0f;
+        float placedFootOffsetX = 0f;
         if (currentFootIndex == 1)
-            valueFromScoreCurve = footR.transform.localPosition.x;
+            placedFootOffsetX = footR.transform.localPosition.x;
         else if (currentFootIndex == -1)
-            valueFromScoreCurve = footL.transform.localPosition.x;
+            placedFootOffsetX = footL.transform.localPosition.x;
 
-        Debug.Log(valueFromScoreCurve);
-        SuspiciousMeterManager.Instance.AddMeterValue(scoreCurve.Evaluate(valueFromScoreCurve));
+        Debug.Log(placedFootOffsetX);
+        SuspiciousMeterManager.Instance.AddMeterValue(scoreCurve.Evaluate(placedFootOffsetX));
     }
 
     private void UpdateText()
